@@ -10,7 +10,7 @@ public class ChapterScript : MonoBehaviour
     // Start is called before the first frame update
     void Awake()
     {
-      
+        InitChapter();
     }
 
   /// <summary>
@@ -31,8 +31,6 @@ public class ChapterScript : MonoBehaviour
         // chuaw tuwgf chapter.
         if (!PlayerPrefs.HasKey(GlobalVarDefine.IS_SAVE_CHAPTER_KEY))
         {
-            // The save-chapter key is never written in this method, so this first-run branch
-            // depends on another caller setting it.
             GlobalVar.chapters = new Chapter[playManager.chapterAmount];
             PlayerPrefs.SetInt(GlobalVarDefine.CHAPTER_CURRENT_PLAYING, 0);
             GlobalVar.curChapterPlaying = 0;
@@ -79,6 +77,7 @@ public class ChapterScript : MonoBehaviour
             GlobalVar.chapters[0].lv[0].State = Level.STATE.UNLOCK;
             // Level 0 of chapter 0 is always stored unlocked on first run.
             PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + 0 + "_" + 0, 1);
+            PlayerPrefs.SetInt(GlobalVarDefine.IS_SAVE_CHAPTER_KEY, 1);
         }
         else
         {

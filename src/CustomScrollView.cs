@@ -18,6 +18,7 @@ public class CustomScrollView : MonoBehaviour
 
     void Update()
     {
+        CheckMouseDrag();
         MoveContent();
     }
 

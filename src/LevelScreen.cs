@@ -220,12 +220,11 @@ public class LevelScreen : MonoBehaviour
             return;
         }
 
-        // With a single page the divisor is zero and the value is not a number; for 13 levels and
-        // curLV 7 it is (2-1)/(3-1) = 0.5.
+        // A single page opens at 0; for 13 levels and curLV 7 it is (2-1)/(3-1) = 0.5.
         int maxPage = ((listBtn.Count - 1) / 6) + 1;
 
         int curPage = (curLV / 6) + 1;
 
-        defaultScrollValue = (curPage - 1f) / (maxPage - 1f);
+        defaultScrollValue = maxPage == 1 ? 0 : (curPage - 1f) / (maxPage - 1f);
     }
 }

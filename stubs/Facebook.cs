@@ -1,5 +1,5 @@
 // Stand-in for the Facebook SDK (a sign-in service, not rebuilt here), written from this project's
-// calls: Init completes at once and says so in the log.
+// calls: Init completes at once and says so in the log; a reset engine is a new launch.
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -10,6 +10,7 @@ namespace Facebook.Unity
     public static class FB
     {
         public static bool IsInitialized { get; private set; }
+        static FB() { Engine.Resetting += () => IsInitialized = false; }
 
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
         {

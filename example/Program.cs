@@ -75,7 +75,8 @@ public static class Program
                     return "no scroll view is shown\n";
                 scroll.horizontalNormalizedPosition = number[0];
                 break;
-            case "level" when number.Length == 2 && number[0] >= 1 && number[0] <= 5 && number[1] >= 1:
+            case "level" when number.Length == 2 && number[0] >= 1 && number[0] <= GlobalVar.chapters.Length
+                && number[1] >= 1 && number[1] <= GlobalVar.chapters[(int)number[0] - 1].lv.Length:
                 Scene.LoadLevel((int)number[0], (int)number[1]);
                 break;
             case "wait" when number.Length == 1:

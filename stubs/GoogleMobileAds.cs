@@ -7,11 +7,7 @@ using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
-    public class Reward : EventArgs
-    {
-        public string Type = "reward";
-        public double Amount = 1;
-    }
+    public class Reward : EventArgs { }
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
@@ -33,15 +29,14 @@ namespace GoogleMobileAds.Api
         public static void Initialize(string appId) => Debug.Log("[ads] initialized " + appId);
     }
 
-    public class InterstitialAd
+    /// <summary>What both ad kinds share here: a load that succeeds a frame later and a show that uses it.</summary>
+    public abstract class Ad
     {
-        readonly string adUnitId;
         bool loaded;
+        protected string adUnitId;
         public event EventHandler<EventArgs> OnAdLoaded;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-
-        public void LoadAd(AdRequest request) => Engine.tickers.Add(() =>
+        protected void Load() => Engine.tickers.Add(() =>
         {
             loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -50,24 +45,30 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
-        public void Show()
+        protected bool UseLoaded(string kind)
         {
-            if (!loaded) return;
+            if (!loaded) return false;
             loaded = false;
-            Debug.Log("[ads] interstitial shown: " + adUnitId);
+            Debug.Log("[ads] " + kind + " shown: " + adUnitId);
+            return true;
         }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : Ad
+    {
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+        public void LoadAd(AdRequest request) => Load();
+        public void Show() => UseLoaded("interstitial");
+    }
+
+    public class RewardBasedVideoAd : Ad
     {
         static RewardBasedVideoAd instance;
         public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
         static RewardBasedVideoAd() { Engine.Resetting += () => instance = null; }
 
-        bool loaded;
-        string adUnitId;
 #pragma warning disable CS0067 // loads never fail and no ad leaves the app here
-        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
+        public event EventHandler<EventArgs> OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 #pragma warning restore CS0067
         public event EventHandler<Reward> OnAdRewarded;
@@ -75,21 +76,12 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            Engine.tickers.Add(() =>
-            {
-                loaded = true;
-                OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                return false;
-            });
+            Load();
         }
-
-        public bool IsLoaded() => loaded;
 
         public void Show()
         {
-            if (!loaded) return;
-            loaded = false;
-            Debug.Log("[ads] rewarded video shown: " + adUnitId);
+            if (!UseLoaded("rewarded video")) return;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward());
@@ -102,8 +94,7 @@ namespace GoogleMobileAds.Api.Mediation
 {
     public abstract class MediationExtras
     {
-        public string[] placements;
-        public void SetAllPlacements(string[] placements) { this.placements = placements; }
+        public void SetAllPlacements(string[] placements) { }
     }
 }
 

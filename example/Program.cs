@@ -142,7 +142,7 @@ public static class Program
                     text.Append($" text \"{t.text}\" {t.color} {t.font?.name ?? "no font"} {t.fontStyle}");
                     break;
                 case Image i:
-                    text.Append(" image ").Append(i.sprite == null ? "none" : $"{i.sprite.name} {i.sprite.rect.width}x{i.sprite.rect.height}");
+                    text.Append(" image ").Append(i.sprite == null ? "none" : $"\"{i.sprite.name}\" {i.sprite.rect.width}x{i.sprite.rect.height}");
                     if (i.color.a < 1)
                         text.Append(" ").Append(i.color);
                     break;

@@ -125,7 +125,7 @@ public class ChapterScript : MonoBehaviour
                     }
                     else
                     {
-                        PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, 0);
+                        PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, (int)GlobalVar.chapters[i].lv[j].State);
                     }
                 }
 

@@ -55,6 +55,13 @@ public class RuleTests
         Game.Relaunch();
         Assert.Equal(5, GlobalVar.chapters[3].lv.Length);
         Assert.Equal(5, PlayerPrefs.GetInt(GlobalVarDefine.LEVELS_IN_CHAPTER_KEY + 3));
+
+        // Levels with no saved state yet are stored as they start, so they stay open a launch later.
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt(GlobalVarDefine.IS_SAVE_CHAPTER_KEY, 1);
+        Game.Relaunch();
+        Game.Relaunch();
+        Assert.Equal(Level.STATE.UNLOCK, GlobalVar.chapters[3].lv[4].State);
     }
 
     [Fact]

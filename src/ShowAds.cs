@@ -36,7 +36,7 @@ public class ShowAds : MonoBehaviour
     }
     
     void Awake()
-    {  if (mInstance) { Destroy(this.gameObject);    }
+    {  if (mInstance && mInstance != this) { Destroy(this.gameObject);    }
         else
         {
             mInstance = this;

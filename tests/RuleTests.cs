@@ -146,6 +146,27 @@ public class RuleTests
         Assert.Equal(2, rewards);
     }
 
+    class AdsReader : MonoBehaviour
+    {
+        void Awake() => _ = ShowAds.Instance;
+    }
+
+    [Fact]
+    public void AdsStartWhenAnotherScriptAsksForThemBeforeTheirAwake()
+    {
+        Engine.Reset();
+        GameObject root = new GameObject("Root");
+        root.SetActive(false);
+        GameObject reader = new GameObject("Reader"), ads = new GameObject("Ads");
+        reader.transform.parent = root.transform;
+        ads.transform.parent = root.transform;
+        reader.AddComponent<AdsReader>();
+        ads.AddComponent<ShowAds>();
+        root.SetActive(true);
+        Engine.Frame();
+        Assert.True(ShowAds.Instance != null);
+    }
+
     [Fact]
     public void WideScreenStretchesTheAnimationsAndNarrowOneRescalesTutorialCanvases()
     {

@@ -27,10 +27,10 @@ public class Fps : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timeleft -= Time.deltaTime;
+        timeleft -= Time.unscaledDeltaTime;
         // Multiplying by timeScale makes the readout fall to zero while the game is paused with
         // timeScale 0.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         // Interval ended - update GUI text and start new interval

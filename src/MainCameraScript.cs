@@ -16,14 +16,17 @@ public class MainCameraScript : MonoBehaviour
     private GameObject objDisable;
     public GameObject[] anims;
     private float scaleheight;
+    private Sprite captured;
     private void Awake()
     {
-        // A later duplicate destroys its whole GameObject, but MultiScreen below still runs on it
-        // in that Awake.
+        // A later duplicate destroys its whole GameObject and stops, so the camera is fitted once.
         if (instance == null)
             instance = this;
         else if (instance != this)
+        {
             Destroy(this.gameObject);
+            return;
+        }
 
         MultiScreen();
         Application.targetFrameRate = 60;
@@ -88,10 +91,13 @@ public class MainCameraScript : MonoBehaviour
     {
         if (grab)
         {
+            // The previous capture is released, so repeated captures don't pile up textures.
+            if (captured != null) { Destroy(captured.texture); Destroy(captured); }
             Texture2D tex = new Texture2D(Screen.width, Screen.height);
             tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
             tex.Apply();
             image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+            captured = image.sprite;
             image.gameObject.SetActive(true);
             image.preserveAspect = true;
             image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);

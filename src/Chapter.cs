@@ -100,9 +100,9 @@ public class Chapter
     public string chaptername;
     public int chapterId;
     public int curLvPlaying;
-    public void InitChapter(int chpater, int lv, UnityEngine.U2D.SpriteAtlas[] resultAtlas)
+    public void InitChapter(int chapter, int lv, UnityEngine.U2D.SpriteAtlas[] resultAtlas)
     {
-        chapterId = chpater;
+        chapterId = chapter;
         // Without a saved entry curLvPlaying stays 0.
         if (PlayerPrefs.HasKey(GlobalVarDefine.LV_CURRENT_PLAYING + chapterId))
         {

@@ -130,9 +130,9 @@ public class LevelScreen : MonoBehaviour
                 int remainderColumn = i % COLUMN;
                 // Row is the grid slot within a page: index 7 gives column 1, row (7/3)%2 = 0,
                 // page 7/6 = 1, so it sits 352 right and 1280 across from the template.
-                int remainderColumn2 = (i / COLUMN) % ROW;
+                int remainderRow = (i / COLUMN) % ROW;
                 GameObject go = Instantiate(btnLv, btnLv.transform.parent);
-                go.GetComponent<RectTransform>().anchoredPosition = pos + Vector2.right * 352 * remainderColumn + Vector2.right * WIDTH_SIZE * (i / 6) + Vector2.down * 267 * remainderColumn2;
+                go.GetComponent<RectTransform>().anchoredPosition = pos + Vector2.right * 352 * remainderColumn + Vector2.right * WIDTH_SIZE * (i / 6) + Vector2.down * 267 * remainderRow;
                 go.GetComponent<ButtonLevel>().textLv.text = string.Empty + (i + 1);
                 listBtn.Add(go);
             }

@@ -254,7 +254,6 @@ public class ChapterScrollView : MonoBehaviour
     /// </summary>
     IEnumerator ScrollToValue(float value, float time)
     {
-        float delta = value - scr.horizontalNormalizedPosition;
         int n = (int)(time / 0.01f);
         int i = 0;
         float deltaMove = 1.0f / n;

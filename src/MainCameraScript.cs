@@ -35,7 +35,7 @@ public class MainCameraScript : MonoBehaviour
     public void MultiScreen()
     {
         float targetaspect = 16.0f / 9.0f;
-        float windowaspect = (float)Screen.width / (float)Screen.height;
+        float windowaspect = (float)Screen.width / Screen.height;
         // Below 1 the screen is narrower than 16:9: at 4:3, 1.333/1.778 = 0.75, so the
         // orthographic size grows by a factor of 1.333 to keep the full width in view, and
         // canvases match width.

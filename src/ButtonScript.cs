@@ -56,7 +56,7 @@ public class ButtonScript : MonoBehaviour
         if (!isUseAnimationEffect)
         {
             // The bounce always returns to scale 1, not to the button's scale in the scene.
-            Vector3 oldScale = new Vector3(1f, 1f, 1f);
+            Vector3 oldScale = Vector3.one;
             // Four 0.08 s steps: up to 1.2, back to 1, up to 1.05, back to 1, about 0.32 s in all.
             btn.transform.DOScale(oldScale * 1.2f, 0.08f).OnComplete(() =>
             {

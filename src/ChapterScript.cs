@@ -68,15 +68,15 @@ public class ChapterScript : MonoBehaviour
                 {
                     PlayerPrefs.SetInt(GlobalVarDefine.MAX_SECRET_KEY + i + "_" + j, GlobalVar.chapters[i].lv[j].MaxSecret);
                     PlayerPrefs.SetInt(GlobalVarDefine.PASSED_SECRET_KEY + i + "_" + j, GlobalVar.chapters[i].lv[j].PassedSecret);
-                    PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, 0);
-                    // The second write leaves every level stored as state 1 (UNLOCK).
-                    PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, 1);
+                    PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, (int)Level.STATE.LOCK);
+                    // The second write leaves every level stored as UNLOCK.
+                    PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + i + "_" + j, (int)Level.STATE.UNLOCK);
                    
                 }
             }
             GlobalVar.chapters[0].lv[0].State = Level.STATE.UNLOCK;
             // Level 0 of chapter 0 is always stored unlocked on first run.
-            PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + 0 + "_" + 0, 1);
+            PlayerPrefs.SetInt(GlobalVarDefine.LEVEL_STATE_KEY + 0 + "_" + 0, (int)Level.STATE.UNLOCK);
             PlayerPrefs.SetInt(GlobalVarDefine.IS_SAVE_CHAPTER_KEY, 1);
         }
         else

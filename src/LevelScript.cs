@@ -145,7 +145,7 @@ public class LevelScript : MonoBehaviour
         else
         {
             playManager.progessBar.transform.Find("ImageProgressBg").GetComponent<DOTweenAnimation>().DOPause();
-            playManager.progessBar.transform.Find("ImageProgressBg").GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
+            playManager.progessBar.transform.Find("ImageProgressBg").GetComponent<Image>().color = Color.white;
         }
         playManager.suggestHint.SetActive(false);
         playManager.suggestHint.GetComponent<DOTweenAnimation>().DOPause();

@@ -100,8 +100,8 @@ public class MainCameraScript : MonoBehaviour
             captured = image.sprite;
             image.gameObject.SetActive(true);
             image.preserveAspect = true;
-            image.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 0);
-            image.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);
+            image.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
+            image.GetComponent<RectTransform>().offsetMin = Vector2.zero;
             // The offsets give a 1440 by 720 rect, the same 2:1 ratio as 8 to 4.
             image.GetComponent<RectTransform>().offsetMax =  new Vector2(60 * 3 * 8, 60 * 3 * 4);
             objDisable.SetActive(false);

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules and edge cases that the features rest on.</summary>
 public class RuleTests
 {
     static string ShownPage() => Enumerable.Range(1, 5).Select(i => "Page" + i).Single(Game.Shown);

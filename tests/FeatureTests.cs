@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of the program, through the scene as the start builds and plays it.</summary>
-public class JobTests
+/// <summary>One test a feature of the game, through the scene as the start builds and plays it.</summary>
+public class FeatureTests
 {
     [Fact]
     public void SoundAndMusicSwitchesAreSavedAndRestored()
